@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class IconPreview : MonoBehaviour 
+{
+	public Sprite[] icons;
+
+	GameObject icon;
+	void Awake()
+	{
+
+		// Adds one Image child per sprite, named icon0, icon1 and so on, in array order. An empty
+		// array adds none.
+		for (int i = 0; i < icons.Length; i++)
+		{
+			icon = new GameObject("icon" + i);
+			icon.transform.SetParent(gameObject.transform);
+			icon.AddComponent<RectTransform>();
+			icon.AddComponent<Image>();
+			icon.GetComponent<Image>().sprite = icons[i];
+
+		}
+	}
+
+	void Update () 
+	{
+	
+	}
+}
