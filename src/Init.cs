@@ -11,6 +11,7 @@ public class Init : MonoBehaviour
     public float loadProgress;
     public Image bar;
     public GameObject FailedInternet, gdpr, internetNotif;
+    public string connectionPage = "http://google.com";
     readonly bool UniversalDef;
     readonly bool FnafabkeDef, GranabkeDef;
     public static bool Fnafabke { get; private set; }
@@ -32,7 +33,7 @@ public class Init : MonoBehaviour
     IEnumerator Config()
     {
         StartApp.StartAppWrapper.init();
-        string HtmlText = GetHtmlFromUri("http://google.com");
+        string HtmlText = GetHtmlFromUri(connectionPage);
         // An empty string from GetHtmlFromUri stands for no connection, so the failure panel shows
         // and nothing else loads.
         if (HtmlText == "")

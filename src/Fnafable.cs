@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Fnafable : MonoBehaviour
+{
+	public static bool fnafabke;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GranChanger : MonoBehaviour
+{
+	public static bool granabke;
+}
