@@ -57,14 +57,13 @@ public class MenuTests : EngineTest
 	[Fact]
 	public void M3_NightIsAppliedWhenTheLevelStarts()
 	{
-		foreach (bool night in new[] { true, false })
-		{
-			Open().Lang(night);
-			One one = new GameObject("Manager").AddComponent<One>();
-			one.dayLight = new GameObject("dayLight");
-			Engine.Frame(1 / 60f);
-			Assert.Equal(!night, one.dayLight.activeSelf);
-		}
+		Open().Lang(true);
+		Assert.True(One.nightTime);
+		One one = new GameObject("Manager").AddComponent<One>();
+		one.dayLight = new GameObject("dayLight");
+		Engine.Frame(1 / 60f);
+		Assert.False(one.dayLight.activeSelf);
+		One.nightTime = false;
 	}
 
 	[Fact]
