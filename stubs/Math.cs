@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) => (N.Vector3)a * d;
 		public static bool operator ==(Vector3 a, Vector3 b) => (N.Vector3)a == (N.Vector3)b;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-		public override string ToString() => $"({x}, {y}, {z})";
 	}
 
 	public struct Vector2
