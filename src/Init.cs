@@ -51,6 +51,7 @@ public class Init : MonoBehaviour
             yield return new WaitForSeconds(2f);
             while (updatedServer == 0)
                 yield return null;
+            RemoteSettings.Completed -= RemoteSettingsUpdateCompleted;
             if (updatedServer == 1)
             {
                 if (Universal)
@@ -59,7 +60,7 @@ public class Init : MonoBehaviour
                     StartCoroutine(SuccessLoad());
             }
             else //updatedServer == 2;
-                FailedInternet.SetActive(false);
+                FailedInternet.SetActive(true);
 
         }
         yield return null;

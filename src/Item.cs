@@ -70,8 +70,8 @@ public class Item : MonoBehaviour
         else
         {
             BoxCollider bo = GetComponent<BoxCollider>();
-            // Only "doorPlank" gets its collider forced back on; the other planks keep it off.
-            bo.enabled = bo.enabled || name == "doorPlank";
+            // Door planks get their collider forced back on; other items keep the state they had.
+            bo.enabled = bo.enabled || name == "doorPlank" || name == "doorPlank1" || name == "doorPlank2";
         }
     }
     void OnCollisionEnter(Collision c)

@@ -49,7 +49,7 @@ public class Tools : MonoBehaviour {
 
 
 	/// <summary>
-	/// Fixed 3-unit reach. On a miss the three flags keep their earlier values.
+	/// Fixed 3-unit reach. On a miss the three flags are cleared.
 	/// </summary>
 	public static bool Interactable(Transform Spoint)
 	{
@@ -64,6 +64,7 @@ public class Tools : MonoBehaviour {
 			return( Openable || Item || Eventable);
 		}
 		else {
+			Openable = Item = Eventable = false;
 			return false;
 		}
 	}

@@ -173,7 +173,7 @@ public class UI : MonoBehaviour,IEventSystemHandler
 				case "doorPlank2":
 					HandleWoodPlanks(Tools.DetectedTransform(rc.OriginTransform,3));
 					break;
-				case "woodStep": SetWoodPlank(); 
+				case "woodStep": if (p.curItem != null) SetWoodPlank(); 
 					break;
 				case "door":
 					HandleJDoor();
@@ -394,7 +394,8 @@ public class UI : MonoBehaviour,IEventSystemHandler
 				break;
 		}
 		// Invoke uses scaled time, so the block does not expire while paused. An earlier caption's
-		// pending ChangeHalt can end a newer caption's block early.
+		// pending ChangeHalt is cancelled, so it cannot end this caption's block early.
+		CancelInvoke("ChangeHalt");
 		Invoke("ChangeHalt",timeOut);
 		
 	}

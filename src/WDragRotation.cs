@@ -46,9 +46,8 @@ public class WDragRotation : MonoBehaviour {
 			factorZ=-maxamount;
 		}
 
-		// def.x, y and z are quaternion components, not angles; here they are passed to Euler as
-		// degrees.
-		Quaternion fin = Quaternion.Euler(def.x+factorX,def.y+factorY,def.z+factorZ);
+		// The factors are added to the rest rotation's quaternion components.
+		Quaternion fin = new Quaternion(def.x+factorX,def.y+factorY,def.z+factorZ,def.w);
 		// The blend factor is deltaTime*3, about 0.05 per frame at 60 fps.
 		transform.localRotation = Quaternion.Slerp(transform.localRotation, fin, Time.deltaTime * smooth);
 	}

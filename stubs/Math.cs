@@ -49,6 +49,8 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 
+		public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
+
 		public static implicit operator N.Quaternion(Quaternion q) => new N.Quaternion(q.x, q.y, q.z, q.w);
 		public static implicit operator Quaternion(N.Quaternion q) => new Quaternion { x = q.X, y = q.Y, z = q.Z, w = q.W };
 		public static Quaternion identity => N.Quaternion.Identity;

@@ -49,12 +49,13 @@ public class BootTests : EngineTest
 	}
 
 	[Fact]
-	public void B2_CachedSettingsTakeTheFailureBranch()
+	public void B2_CachedSettingsShowTheFailurePanel()
 	{
 		Init init = Boot(fromServer: false, universal: true);
 		Run(3);
 		Assert.False(Init.Universal);
-		Assert.False(init.FailedInternet.activeSelf || init.internetNotif.activeSelf);
+		Assert.True(init.FailedInternet.activeSelf);
+		Assert.False(init.internetNotif.activeSelf);
 		Assert.Equal(0, StartAppWrapper.adsLoaded);
 		Assert.Null(SceneManager.loadedScene);
 	}

@@ -71,12 +71,17 @@ public class ComponentTests : EngineTest
 	{
 		Transform weapon = new GameObject("weapon").AddComponent<WDragRotation>().transform;
 		(Input.axes["Mouse Y"], Input.axes["Mouse X"]) = (2, 0.5f);
-		Quaternion target = Quaternion.Euler(0.025f, -0.01f, 0);
+		Quaternion target = new Quaternion(0.025f, -0.01f, 0, 1);
 		Engine.Frame(1 / 60f);
 		Assert.InRange(weapon.localRotation.x / target.x, 0.04f, 0.06f);
 		Run(5);
 		Assert.InRange(weapon.localRotation.x / target.x, 0.999f, 1.001f);
 		Assert.InRange(weapon.localRotation.y / target.y, 0.999f, 1.001f);
+		Input.axes.Clear();
+		Transform turned = new GameObject("turned").AddComponent<WDragRotation>().transform;
+		turned.localRotation = Quaternion.Euler(0, 90, 0);
+		Run(1);
+		Assert.Equal(Quaternion.Euler(0, 90, 0).y, turned.localRotation.y, 3);
 	}
 
 	[Fact]
@@ -151,6 +156,6 @@ public class ComponentTests : EngineTest
 		Assert.Equal((false, true, false), (Tools.Openable, Tools.Item, Tools.Eventable));
 		eye.localRotation = Quaternion.Euler(0, 180, 0);
 		Assert.False(Tools.Interactable(eye));
-		Assert.True(Tools.Item);
+		Assert.False(Tools.Item);
 	}
 }

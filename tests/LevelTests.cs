@@ -100,6 +100,10 @@ public class LevelTests : EngineTest
 		Drawer second = Door("door2", "Openable");
 		Press(KeyCode.G);
 		Assert.Equal((1, 0), (second.index, door.index));
+		second.gameObject.SetActive(false);
+		Engine.Frame(1 / 60f);
+		Press(KeyCode.G);
+		Assert.Equal(1, second.index);
 	}
 
 	[Fact]
@@ -134,9 +138,6 @@ public class LevelTests : EngineTest
 		Press(KeyCode.G);
 		Assert.False(box.enabled);
 		Press(KeyCode.F);
-		Assert.False(box.enabled);
-		plank.name = "doorPlank";
-		plank.DropReset();
 		Assert.True(box.enabled);
 	}
 
@@ -203,6 +204,8 @@ public class LevelTests : EngineTest
 		Assert.True(plank.GetComponent<BoxCollider>().enabled);
 		Assert.Equal("Untagged", plank.tag);
 		Assert.False(ui.dropButton.activeSelf);
+		Press(KeyCode.G);
+		Assert.True(player.setWoodPlank);
 	}
 
 	[Fact]
