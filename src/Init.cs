@@ -55,7 +55,7 @@ public class Init : MonoBehaviour
             if (updatedServer == 1)
             {
                 if (Universal)
-                    StartCoroutine(L());
+                    StartCoroutine(UniversalLoad());
                 else
                     StartCoroutine(SuccessLoad());
             }
@@ -65,7 +65,7 @@ public class Init : MonoBehaviour
         }
         yield return null;
     }
-    IEnumerator L()
+    IEnumerator UniversalLoad()
     {
         Ads.Config();
         if (FailedInternet.activeInHierarchy)
