@@ -39,7 +39,7 @@ public class TouchZone : MonoBehaviour
 	
 	void Update () 
 	{
-		#region TrackMouth
+		#region TrackMouse
 
 		// inZone changes only while the left button is held; after release it keeps its last value
 		// until NotHolding or OnZoneExit clears it.

@@ -318,12 +318,12 @@ public class UI : MonoBehaviour,IEventSystemHandler
 	/// Blocks Clear() for timeOut seconds: 4 by default, 5 for "baldi2", 6 for "baldi3". An unknown
 	/// key leaves the text unchanged but still blocks Clear.
 	/// </summary>
-	public void Caption(string cayse)
+	public void Caption(string captionKey)
 	{
 		float timeOut = 4f;
 
 		haltClear = true;
-		switch (cayse)
+		switch (captionKey)
 		{
 			case "Un":
 				switch(Application.systemLanguage)
