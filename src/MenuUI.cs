@@ -10,7 +10,7 @@ public class MenuUI : MonoBehaviour
     public GameObject mod;
     public GameObject multPanel;
     public Transform choosePanel;
-    List<Transform> objs = new List<Transform>();
+    List<Transform> maps = new List<Transform>();
     int mapIndex;
     public Text eliptext;
     bool added;
@@ -25,7 +25,7 @@ public class MenuUI : MonoBehaviour
         blk.CrossFadeAlpha(1, 0, false);
         blk.CrossFadeAlpha(0f, 1f, false);
         Trans();
-        AddOBJS();
+        AddMaps();
         switch (Application.systemLanguage)
         {
             case SystemLanguage.Portuguese:
@@ -44,14 +44,14 @@ public class MenuUI : MonoBehaviour
         }
         Ads.Interstitial();
     }
-    void AddOBJS()
+    void AddMaps()
     {
         if (!added)
         {
             // Only the first child stays visible, to match mapIndex starting at 0.
             foreach (Transform t in choosePanel)
             {
-                objs.Add(t);
+                maps.Add(t);
                 if (t.GetSiblingIndex() != 0)
                     t.gameObject.SetActive(false);
             }
@@ -68,8 +68,8 @@ public class MenuUI : MonoBehaviour
         if (mapIndex > 0)
         {
             mapIndex--;
-            objs[mapIndex].gameObject.SetActive(true);
-            objs[mapIndex + 1].gameObject.SetActive(false);
+            maps[mapIndex].gameObject.SetActive(true);
+            maps[mapIndex + 1].gameObject.SetActive(false);
 
         }
         if (mapIndex == 0)
@@ -81,12 +81,12 @@ public class MenuUI : MonoBehaviour
     public void R()
     {
         // 11 is taken as the last index, so choosePanel needs at least 12 children or
-        // objs[mapIndex] throws.
+        // maps[mapIndex] throws.
         if (mapIndex < 11)
         {
             mapIndex++;
-            objs[mapIndex].gameObject.SetActive(true);
-            objs[mapIndex - 1].gameObject.SetActive(false);
+            maps[mapIndex].gameObject.SetActive(true);
+            maps[mapIndex - 1].gameObject.SetActive(false);
             // Away from the first map, start hides and left shows.
             if (!lButton.gameObject.activeInHierarchy)
             {
@@ -112,9 +112,9 @@ public class MenuUI : MonoBehaviour
     /// <summary>
     /// Despite its name, this sets the night flag on One.
     /// </summary>
-    public void Lang(bool bo)
+    public void Lang(bool night)
     {
-        One.nightTime = bo;
+        One.nightTime = night;
         print(One.nightTime);
     }
     public void GDPRConsent(string yayNay)
