@@ -7,7 +7,7 @@ using UnityEngine;
 public class ImgFollow : MonoBehaviour
 {
     Transform t_;
-    Vector3 v;
+    Vector3 restPosition;
     bool android;
     RectTransform rekt;
     Vector2 maxBound, minBound;
@@ -15,7 +15,7 @@ public class ImgFollow : MonoBehaviour
     {
         t_ = transform;
         // The world position at Start is the rest spot that every release snaps back to.
-        v = t_.position;
+        restPosition = t_.position;
         android = Application.platform == RuntimePlatform.Android;
         rekt = GetComponent<RectTransform>();
         maxBound = rekt.rect.max;
@@ -35,7 +35,7 @@ public class ImgFollow : MonoBehaviour
                     t_.position = new Vector3(touch.x,touch.y,transform.position.z);
                 }
             }
-            else t_.position = v;
+            else t_.position = restPosition;
         }
         else
         {
@@ -46,7 +46,7 @@ public class ImgFollow : MonoBehaviour
                     t_.position = new Vector3(Input.mousePosition.x,Input.mousePosition.y,transform.position.z);
                 }
             }
-            else t_.position = v;
+            else t_.position = restPosition;
 
         }
     }
